@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TMPro;
+
+/// <summary>
+/// Spawns the boss once when the heal book is picked up and shows the C-spell notice.
+/// </summary>
+public class spawnBoss : MonoBehaviour
+{
+    public GameObject boss;
+    public Transform spawn;
+    public Spells spells;
+    bool a = true;
+    public AudioClip spawnSound;
+    public TextMeshProUGUI text;
+    bool stop = false;
+
+    void Update()
+    {
+        if (spells.heal && a)
+        {
+            // Volume scale 3 makes the spawn sound louder than the clip's default.
+            GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(spawnSound,3);
+            Instantiate(boss, spawn.position, Quaternion.identity);
+            // Clearing a makes the spawn one-shot for this component's lifetime.
+            a = false;
+        }
+
+        if (spells.heal && stop == false)
+        {
+            text.text = "(C yeteneği açıldı)";
+            StartCoroutine(Bos());
+        }
+    }
+
+    IEnumerator Bos()
+    {
+        yield return new WaitForSeconds(2);
+        text.text = "";
+        stop = true;
+    }
+}
