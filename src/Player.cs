@@ -31,8 +31,6 @@ public class Player : MonoBehaviour
     }
     void Update()
     {
-        can.text = "Can: " + ((int)Health);
-
         //Movement section
         Vector3 moveVector = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
         // Translate works in local space, so input moves relative to facing.
@@ -57,6 +55,7 @@ public class Player : MonoBehaviour
         {
             Health -= Health - 100;
         }
+        can.text = "Can: " + ((int)Health);
 
 
         // Exact match: 8 ghost kills load level 2, 10 load level 3.
