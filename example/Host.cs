@@ -42,7 +42,7 @@ public static class Host
             foreach (var gone in shown.Except(now)) output.WriteLine("- " + gone.name);
             foreach (var come in now.Except(shown)) output.WriteLine("+ " + come.name);
             shown = now;
-            foreach (var text in Visible().SelectMany(o => o.GetComponentsInChildren<TextMeshProUGUI>()))
+            foreach (var text in now.SelectMany(o => o.GetComponentsInChildren<TextMeshProUGUI>()))
                 if (text.gameObject.activeInHierarchy && text.text != texts.GetValueOrDefault(text, ""))
                     output.WriteLine(text.name + ": " + (texts[text] = text.text));
             if (quit) output.WriteLine("quit");
