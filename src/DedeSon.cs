@@ -14,7 +14,7 @@ public class DedeSon : MonoBehaviour
     /// <summary>
     /// Dialogue step 0–4; each branch moves it forward one, so one click plays one line.
     /// </summary>
-    int a;
+    int step;
     public AudioSource dede;
     public Animator anim;
     public AudioClip cl1;
@@ -26,12 +26,12 @@ public class DedeSon : MonoBehaviour
     {
         text.text = "Başardın beni kurtardın.";
         dede.PlayOneShot(cl1);
-        a = 0;
+        step = 0;
         
     }
     void Update()
     {
-        if (Input.GetMouseButtonDown(0) && a == 0)
+        if (Input.GetMouseButtonDown(0) && step == 0)
         {
             // Cuts off the previous clip so lines never overlap.
             dede.Stop();
@@ -39,33 +39,33 @@ public class DedeSon : MonoBehaviour
             dede.PlayOneShot(cl2);
             // Bekleme only waits and does nothing after, so it adds no delay to the next click.
             StartCoroutine(Bekleme());
-            a = 1;
+            step = 1;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 1)
+        else if (Input.GetMouseButtonDown(0) && step == 1)
         {
             dede.Stop();
             text.text = "İlerde varisini iyi seç, çünkü onun da seni kurtarması gerekecek.";
             dede.PlayOneShot(cl3);
             StartCoroutine(Bekleme());
-            a = 2;
+            step = 2;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 2)
+        else if (Input.GetMouseButtonDown(0) && step == 2)
         {
             dede.Stop();
             text.text = "Maalesef sahip olduğun yeteneğin laneti bu.";
             dede.PlayOneShot(cl4);
             StartCoroutine(Bekleme());
-            a = 3;
+            step = 3;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 3)
+        else if (Input.GetMouseButtonDown(0) && step == 3)
         {
             dede.Stop();
             text.text = "Tekrar sağol sevgili torunum. Kendine iyi bak...";
             dede.PlayOneShot(cl5);
             StartCoroutine(Bekleme());
-            a = 4;
+            step = 4;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 4)
+        else if (Input.GetMouseButtonDown(0) && step == 4)
         {
             dede.Stop();
             StartCoroutine(Bekleme2());

@@ -13,7 +13,7 @@ public class GirişHikaye : MonoBehaviour
     public TextMeshProUGUI text;
     public Animator anim;
     public Animator animGreen;
-    int a;
+    int step;
     public AudioSource dede;
     public AudioClip cl1;
     public AudioClip cl2;
@@ -24,44 +24,44 @@ public class GirişHikaye : MonoBehaviour
     {
         text.text = "Uzun süredir bu anı bekliyordum. Sonunda geldin.";
         dede.PlayOneShot(cl1);
-        a = 0;
+        step = 0;
     }
 
     void Update()
     {
-        if (Input.GetMouseButtonDown(0) && a == 0)
+        if (Input.GetMouseButtonDown(0) && step == 0)
         {
             dede.Stop();
             text.text = "Konuşan benim evet. Ölmüş deden. Şu an beni göremiyorsun biliyorum. Daha yeteneğini kullanamıyorsun.";
             dede.PlayOneShot(cl2);
             StartCoroutine(Bekleme());
-            a = 1;
+            step = 1;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 1)
+        else if (Input.GetMouseButtonDown(0) && step == 1)
         {
             dede.Stop();
             text.text ="İçindeki gücü serbest bırak ve beni gör.(Q'ya basarak yeteneğinizi kullanın)";
             dede.PlayOneShot(cl3);
             StartCoroutine(Bekleme());
-            a = 2;
+            step = 2;
         }
-        else if (Input.GetKeyDown(KeyCode.Q) && a == 2)
+        else if (Input.GetKeyDown(KeyCode.Q) && step == 2)
         {
             dede.Stop();
             text.text = "Hehehe naber. Artık ruhları görebilirsin.";
             dede.PlayOneShot(cl4);
             StartCoroutine(Bekleme());
-            a = 3;
+            step = 3;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 3)
+        else if (Input.GetMouseButtonDown(0) && step == 3)
         {
             dede.Stop();
             text.text = "Bu rüyayı boşuna görmüyorsun. Beni kurtarman lazım. Şu an daha fazla açıklayamam. Kitapları bul ve güçlen.";
             dede.PlayOneShot(cl5);
             StartCoroutine(Bekleme());
-            a = 4;
+            step = 4;
         }
-        else if (Input.GetMouseButtonDown(0) && a == 4)
+        else if (Input.GetMouseButtonDown(0) && step == 4)
         {
             dede.Stop();
             // Step 4 triggers the exit animations and loads level 1 after 1.5 seconds; later
