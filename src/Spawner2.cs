@@ -12,43 +12,43 @@ public class Spawner2 : MonoBehaviour
     public GameObject ghost;
     public Transform[] spawnPoints;
     public Spells spells;
-    bool a;
-    bool b;
-    float timer;
-    float timer1;
+    bool waveReady;
+    bool beforeCutoff;
+    float waveTimer;
+    float cutoffTimer;
     public TextMeshProUGUI text;
     bool stop = false;
     public AudioClip spawnSound;
 
     private void Start()
     {
-        a = true;
-        b = true;
+        waveReady = true;
+        beforeCutoff = true;
     }
     private void Update()
     {
-        if (spells.dark_typhoon && a && b)
+        if (spells.dark_typhoon && waveReady && beforeCutoff)
         {
             Spawn();    
         }
 
-        if (a == false)
+        if (waveReady == false)
         {
-            timer += Time.deltaTime;
-            if (timer > 20)
+            waveTimer += Time.deltaTime;
+            if (waveTimer > 20)
             {
-                a = true;
-                timer = 0;
+                waveReady = true;
+                waveTimer = 0;
             }
         }
         // The cutoff clock runs on fireball, not dark_typhoon, so it can start before waves do;
         // waves stop 105 seconds after fireball is owned.
         if (spells.fireball)
         {
-            timer1 += Time.deltaTime;
-            if (timer1 > 105)
+            cutoffTimer += Time.deltaTime;
+            if (cutoffTimer > 105)
             {
-                b = false;
+                beforeCutoff = false;
             }
         }
 
@@ -72,7 +72,7 @@ public class Spawner2 : MonoBehaviour
         Instantiate(ghost, spawnPoints[Random.Range(0, spawnPoints.Length)].position, Quaternion.identity);
         Instantiate(ghost, spawnPoints[Random.Range(0, spawnPoints.Length)].position, Quaternion.identity);
         GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(spawnSound);
-        a = false;
+        waveReady = false;
 
     }
 }

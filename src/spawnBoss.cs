@@ -11,20 +11,20 @@ public class spawnBoss : MonoBehaviour
     public GameObject boss;
     public Transform spawn;
     public Spells spells;
-    bool a = true;
+    bool bossPending = true;
     public AudioClip spawnSound;
     public TextMeshProUGUI text;
     bool stop = false;
 
     void Update()
     {
-        if (spells.heal && a)
+        if (spells.heal && bossPending)
         {
             // Volume scale 3 makes the spawn sound louder than the clip's default.
             GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(spawnSound,3);
             Instantiate(boss, spawn.position, Quaternion.identity);
-            // Clearing a makes the spawn one-shot for this component's lifetime.
-            a = false;
+            // Clearing bossPending makes the spawn one-shot for this component's lifetime.
+            bossPending = false;
         }
 
         if (spells.heal && stop == false)

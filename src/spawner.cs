@@ -9,41 +9,41 @@ public class spawner : MonoBehaviour
     public GameObject ghost;
     public Transform[] spawnPoints;
     public Spells spells;
-    bool a;
-    bool b;
-    float timer;
-    float timer1;
+    bool waveReady;
+    bool beforeCutoff;
+    float waveTimer;
+    float cutoffTimer;
     public AudioClip spawnSound;
 
     private void Start()
     {
-        a = true;
-        b = true;
+        waveReady = true;
+        beforeCutoff = true;
     }
     private void Update()
     {
         // Both points are chosen independently, so the two ghosts can share one spawn point.
-        if (spells.fireball && a && b)
+        if (spells.fireball && waveReady && beforeCutoff)
         {
             Spawn();    
         }
 
-        if (a == false)
+        if (waveReady == false)
         {
-            timer += Time.deltaTime;
-            if (timer > 20)
+            waveTimer += Time.deltaTime;
+            if (waveTimer > 20)
             {
-                a = true;
-                timer = 0;
+                waveReady = true;
+                waveTimer = 0;
             }
         }
         if (spells.fireball)
         {
-            timer1 += Time.deltaTime;
-            // Once past 65 seconds b stays false for good, so no further waves start.
-            if (timer1 > 65)
+            cutoffTimer += Time.deltaTime;
+            // Once past 65 seconds beforeCutoff stays false for good, so no further waves start.
+            if (cutoffTimer > 65)
             {
-                b = false;
+                beforeCutoff = false;
             }
         }
     }
@@ -53,7 +53,7 @@ public class spawner : MonoBehaviour
         Instantiate(ghost, spawnPoints[Random.Range(0, spawnPoints.Length)].position, Quaternion.identity);
         Instantiate(ghost, spawnPoints[Random.Range(0, spawnPoints.Length)].position, Quaternion.identity);
         GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(spawnSound);
-        a = false;
+        waveReady = false;
 
     }
 }
