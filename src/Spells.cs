@@ -26,10 +26,10 @@ public class Spells : MonoBehaviour
     /// Starting at 7 lets Dark Typhoon and heal fire at once rather than waiting out a first
     /// cooldown.
     /// </summary>
-    float timer1 = 7;
-    float timer2 = 7;
-    float timer;
-    float timer3;
+    float darkTyphoonTimer = 7;
+    float healTimer = 7;
+    float fireballTimer;
+    float searchTimer;
 
     public AudioClip fireballSound;
     public AudioClip DTSound;
@@ -45,18 +45,18 @@ public class Spells : MonoBehaviour
 
     void castDarkTyphoon()
     {
-        timer1 += Time.deltaTime;
+        darkTyphoonTimer += Time.deltaTime;
         // Casting needs the key, more than 7 seconds since the last cast, and the book.
-        if (Input.GetKeyDown(KeyCode.X) && timer1 > 7 && dark_typhoon)
+        if (Input.GetKeyDown(KeyCode.X) && darkTyphoonTimer > 7 && dark_typhoon)
         {
             anim.SetTrigger("magicattack2");
             GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(DTSound,2);
-            StartCoroutine(Delay1());
-            timer1 = 0;
+            StartCoroutine(DelayDarkTyphoon());
+            darkTyphoonTimer = 0;
         }
     }
 
-    IEnumerator Delay1()
+    IEnumerator DelayDarkTyphoon()
     {
         yield return new WaitForSeconds(0.4f);
         Instantiate(dt, magicSpawner.position, Camera.main.transform.rotation);
@@ -64,18 +64,18 @@ public class Spells : MonoBehaviour
 
     void castFireball()
     {
-        // Fireball cooldown is 1.2 seconds; timer starts at 0 so the first cast waits that long.
-        timer += Time.deltaTime;
-        if (Input.GetKeyDown(KeyCode.E) && timer > 1.2f && fireball)
+        // Fireball cooldown is 1.2 seconds; fireballTimer starts at 0 so the first cast waits that long.
+        fireballTimer += Time.deltaTime;
+        if (Input.GetKeyDown(KeyCode.E) && fireballTimer > 1.2f && fireball)
         {
             anim.SetTrigger("magicattack");
             GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(fireballSound,2f);
-            StartCoroutine(Delay2());
-            timer = 0;
+            StartCoroutine(DelayFireball());
+            fireballTimer = 0;
         }
     }
 
-    IEnumerator Delay2()
+    IEnumerator DelayFireball()
     {
         yield return new WaitForSeconds(0.4f);
         Instantiate(fb, magicSpawner.position, Camera.main.transform.rotation);
@@ -83,43 +83,43 @@ public class Spells : MonoBehaviour
 
     void castHeal()
     {
-        timer2 += Time.deltaTime;
+        healTimer += Time.deltaTime;
         // Allowed only below full health; the +15 can go above 100 and Player trims it back.
-        if (Input.GetKeyDown(KeyCode.C) && timer2 > 7 && heal && GetComponent<Player>().Health < 100)
+        if (Input.GetKeyDown(KeyCode.C) && healTimer > 7 && heal && GetComponent<Player>().Health < 100)
         {
             anim.SetTrigger("heal");
             GetComponent<Player>().Health += 15;
             GameObject.FindGameObjectWithTag("Player").GetComponent<AudioSource>().PlayOneShot(healSound,3);
-            StartCoroutine(Delay3());
-            timer2 = 0;
+            StartCoroutine(DelayHeal());
+            healTimer = 0;
         }
     }
 
-    IEnumerator Delay3()
+    IEnumerator DelayHeal()
     {
         yield return new WaitForSeconds(0.4f);
         // Placed 1.4 units under the player, at foot level.
-        GameObject h2k = Instantiate(h, new Vector3(transform.position.x,transform.position.y-1.4f,transform.position.z), Quaternion.identity);
-        h2k.transform.position = new Vector3(transform.position.x, transform.position.y - 1.4f, transform.position.z);
+        GameObject healEffect = Instantiate(h, new Vector3(transform.position.x,transform.position.y-1.4f,transform.position.z), Quaternion.identity);
+        healEffect.transform.position = new Vector3(transform.position.x, transform.position.y - 1.4f, transform.position.z);
     }
 
     void castSearchEffect()
     {
-        timer3 += Time.deltaTime;
+        searchTimer += Time.deltaTime;
         // Search needs no book: any Q press more than 2 seconds after the last works.
-        if (Input.GetKeyDown(KeyCode.Q) && timer3 > 2)
+        if (Input.GetKeyDown(KeyCode.Q) && searchTimer > 2)
         {
             anim.SetTrigger("search");
-            StartCoroutine(Delay4());
-            timer3 = 0;
+            StartCoroutine(DelaySearchEffect());
+            searchTimer = 0;
         }
     }
 
-    IEnumerator Delay4()
+    IEnumerator DelaySearchEffect()
     {
         // 0.8 seconds, longer than the other spells, before the search wave appears at the
         // player's position.
         yield return new WaitForSeconds(0.8f);
-        Instantiate(searchEffect, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(searchEffect, transform.position, Quaternion.identity);
     }
 }
