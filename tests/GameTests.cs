@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of shared/JOBS.md played through example/'s command reader, then the rules they rest on.</summary>
+/// <summary>Each thing the game offers a player, played through example/'s command reader, then the rules they rest on.</summary>
 public class GameTests
 {
     const string ToLevel1 = "call MainPanel MainMenu.Oyna_btn; mouse 0; mouse 0; key Q; mouse 0; mouse 0; wait 1.6";
